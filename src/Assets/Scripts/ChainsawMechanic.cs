@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ChainsawMechanic : MonoBehaviour
+{
+	private void Start()
+	{
+		AudioManager.PlayChainsaw();
+	}
+}

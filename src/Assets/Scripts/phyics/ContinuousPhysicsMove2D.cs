@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class ContinuousPhysicsMove2D : MonoBehaviour
+{
+	private Rigidbody2D _rb;
+    private Vector2 vector;
+    private float _acc;
+
+	private void Awake()
+	{
+		_rb = GetComponent<Rigidbody2D>();
+	}
+
+	private void Start()
+	{
+		vector = Vector2.left * 100;
+	}
+
+	private void FixedUpdate()
+	{
+        _acc += Time.deltaTime;
+
+        if  (_acc > 0.5)
+        {
+        _acc = 0;
+        vector.x = Random.Range(-100, 100);
+        vector.y = Random.Range(-50, 50);
+        }
+		_rb.AddRelativeForce(vector);
+	}
+}
