@@ -1,0 +1,4 @@
+/// Blood particles where a limb is hit
+public class DamageParticleSystem : ParticleSystemEmitter
+{
+}

@@ -1,0 +1,4 @@
+/// Diamond particles where diamonds are earned
+public class DiamondParticleSystem : ParticleSystemEmitter
+{
+}
