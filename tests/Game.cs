@@ -31,13 +31,13 @@ public class Game
             Loaded.Contains(name.Name) ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
     }
 
-    /// Runs the calling test in a new run and returns true; inside that run returns false, and the test goes on
+    /// Runs the calling test, with its arguments, in a new run and returns true; inside that run returns false
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static bool NewRun()
+    public static bool NewRun(params object[] args)
     {
         if (AssemblyLoadContext.GetLoadContext(typeof(Game).Assembly) != AssemblyLoadContext.Default) return false;
         var test = new StackFrame(1).GetMethod();
-        Call(test.DeclaringType, test.Name);
+        Call(test.DeclaringType, test.Name, args);
         return true;
     }
 
@@ -92,6 +92,12 @@ public class Game
     public string Printed => _out.ToString();
 
     public static T Get<T>(string path) => Program.Find(path).GetComponent<T>();
+
+    public static GameObject Spawned(string name) => PlayerLoop.Roots.SingleOrDefault(o => o.name == name + "(Clone)");
+
+    public static int Particles(string name) => Get<ParticleSystem>(name).particleCount;
+
+    public static int Currency => int.Parse(Get<TMPro.TextMeshProUGUI>("Canvas/CurrencyView").text.Replace("<sprite=0>", ""));
 
     public static int Count(string text, string part) => text.Split('\n').Count(line => line.Contains(part));
 }
