@@ -264,27 +264,13 @@ public static class Scene
                     Explosion(bomb);
                     return PlayerLoop.Prefab(bomb);
                 case WeaponType.Pistol:
-                    var pistol = Gun(name).AddComponent<PistolMechanic>();
-                    pistol.MuzzleFlash = Blank("MuzzleFlash");
-                    pistol.bulletPrefab = Bullet;
-                    return PlayerLoop.Prefab(pistol.gameObject);
+                    return Gun<PistolMechanic>(name, 1);
                 case WeaponType.Shotgun:
-                    var shotgun = Gun(name).AddComponent<ShotgunMechanic>();
-                    shotgun.MuzzleFlash = Blank("MuzzleFlash");
-                    shotgun.bulletPrefab = Bullet;
-                    return PlayerLoop.Prefab(shotgun.gameObject);
+                    return Gun<ShotgunMechanic>(name, 1);
                 case WeaponType.AssaultRifle:
-                    var assaultRifle = Gun(name).AddComponent<AssaultRifleMechanic>();
-                    assaultRifle.FireRate = .1f;
-                    assaultRifle.MuzzleFlash = Blank("MuzzleFlash");
-                    assaultRifle.bulletPrefab = Bullet;
-                    return PlayerLoop.Prefab(assaultRifle.gameObject);
+                    return Gun<AssaultRifleMechanic>(name, .1f);
                 case WeaponType.Machinegun:
-                    var machinegun = Gun(name).AddComponent<MachinegunMechanic>();
-                    machinegun.FireRate = .1f;
-                    machinegun.MuzzleFlash = Blank("MuzzleFlash");
-                    machinegun.bulletPrefab = Bullet;
-                    return PlayerLoop.Prefab(machinegun.gameObject);
+                    return Gun<MachinegunMechanic>(name, .1f);
                 case WeaponType.RocketLauncher:
                     var launcher = Body(New(name, null, -6, 1), 1);
                     launcher.GetComponent<Rigidbody2D>().isKinematic = true;
@@ -327,14 +313,18 @@ public static class Scene
             return go;
         }
 
-        // A gun held in place, aimed from its barrel through its muzzle at the ragdoll
-        private static GameObject Gun(string name)
+        // A gun held in place, aimed from its barrel through its muzzle at the ragdoll; the four gun
+        // mechanics share the names of their serialized fields
+        private static GameObject Gun<T>(string name, float fireRate) where T : Component
         {
             var gun = Body(New(name, null, -6, 1), 1);
             gun.GetComponent<Rigidbody2D>().isKinematic = true;
             New("Barrel", gun);
             New("Muzzle", gun, 1).AddComponent<SpriteRenderer>();
-            return gun;
+            var mechanic = gun.AddComponent<T>();
+            foreach (var (field, value) in new (string, object)[] { ("FireRate", fireRate), ("MuzzleFlash", Blank("MuzzleFlash")), ("bulletPrefab", Bullet) })
+                typeof(T).GetField(field).SetValue(mechanic, value);
+            return PlayerLoop.Prefab(gun);
         }
 
         private static void Explosion(GameObject go)
