@@ -6,6 +6,10 @@ using static Game;
 
 public class LevelTests
 {
+    // Taps the reset button; + for each reset that showed an ad, - for each that did not
+    private static string Resets(Game game, int count) =>
+        string.Concat(Enumerable.Range(0, count).Select(_ => game.Do("tap Canvas/ResetButton").Contains("ad: video") ? "+" : "-"));
+
     [Fact]
     public void LevelsTabShowsEachLevelAndWeaponsTabGoesBack()
     {
@@ -72,9 +76,7 @@ public class LevelTests
         if (NewRun(prefs, ads)) return;
         var game = Start(prefs);
 
-        var shown = string.Concat(Enumerable.Range(0, 6).Select(_ => game.Do("tap Canvas/ResetButton").Contains("ad: video") ? "+" : "-"));
-
-        Assert.Equal(ads, shown);
+        Assert.Equal(ads, Resets(game, 6));
     }
 
     [Fact]
@@ -86,8 +88,7 @@ public class LevelTests
 
         Assert.Contains("ad: rewardedVideo", game.Do("tap Canvas/RewardedVideoButton"));
         Assert.Equal(1500, Currency);
-        var shown = string.Concat(Enumerable.Range(0, 5).Select(_ => game.Do("tap Canvas/ResetButton").Contains("ad: video") ? "+" : "-"));
-        Assert.Equal("----+", shown);
+        Assert.Equal("----+", Resets(game, 5));
     }
 
     [Fact]
