@@ -12,7 +12,7 @@ using WeaponType = GameManager.WeaponType;
 
 public static class Scene
 {
-    public const int WeaponLayer = 8, RagdollLayer = 9;
+    private const int WeaponLayer = 8, RagdollLayer = 9;
 
     // Free weapons cost nothing and are always unlocked
     private static readonly Dictionary<WeaponType, int> WeaponCosts = new Dictionary<WeaponType, int>
