@@ -25,6 +25,23 @@ public class SettingsTests
     }
 
     [Fact]
+    public void ClosingTheMenuEndsTheSlowMotionItPausedAndTheNextOneStarts()
+    {
+        if (NewRun()) return;
+        var game = Start();
+        var music = GameObject.FindObjectOfType<MusicManager>().GetComponent<AudioSource>();
+        game.Do("wait 0.5", "tap " + Weapons + "4");
+        for (var i = 0; i < 120 && Time.timeScale == 1; i++) game.Do("wait 0.02");
+
+        game.Do("tap Canvas/Header/SettingsButton", "tap Canvas/SettingsMenu/CloseButton");
+
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(1, music.pitch);
+        for (var i = 0; i < 120 && Time.timeScale == 1; i++) game.Do("wait 0.02");
+        Assert.Equal(.1f, Time.timeScale);
+    }
+
+    [Fact]
     public void TogglesShowTheSavedSettingsAndSaveTheirTaps()
     {
         if (NewRun()) return;

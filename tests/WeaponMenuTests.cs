@@ -43,6 +43,7 @@ public class WeaponMenuTests
 
         Assert.Contains("CurrencyView \"50<sprite=0>\"", screen);
         Assert.Null(Program.Find(Weapons + "7/WeaponLocked"));
+        Assert.True(WeaponManager.IsWeaponUnlocked(GameManager.WeaponType.Pistol));
         Assert.DoesNotContain("Pistol(Clone)", screen);
         var again = Replay(game.Prefs, "tap " + Weapons + "7", "show");
         Assert.Contains("CurrencyView \"50<sprite=0>\"", again);

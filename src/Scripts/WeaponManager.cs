@@ -245,6 +245,7 @@ public class WeaponManager : MonoBehaviour
             default:
                 throw new MissingFieldException("Missing unlock implementation for " + type);
         }
+        Load();
     }
 
     #endregion

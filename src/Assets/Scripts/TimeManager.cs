@@ -81,6 +81,6 @@ public class TimeManager : MonoBehaviour
 
     public static void Unpause()
     {
-        Time.timeScale = 1;
+        _instance.StopSlowMo();
     }
 }
