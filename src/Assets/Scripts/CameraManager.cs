@@ -67,11 +67,11 @@ public class CameraManager : MonoBehaviour
             float quakeAmtX = Random.value * shakeAmt * 2 - shakeAmt;
             float quakeAmtY = Random.value * shakeAmt / 2;
 
-            var camPos = _camera.transform;
-            var pos = camPos.position;
+            var camTransform = _camera.transform;
+            var pos = camTransform.position;
             pos.x += quakeAmtX;
             pos.y += quakeAmtY;
-            camPos.position = pos;
+            camTransform.position = pos;
         }
     }
 
