@@ -3,7 +3,7 @@ using UnityEngine;
 public class ContinuousPhysicsMove2D : MonoBehaviour
 {
 	private Rigidbody2D _rb;
-    private Vector2 vector;
+    private Vector2 _force;
     private float _acc;
 
 	private void Awake()
@@ -13,7 +13,7 @@ public class ContinuousPhysicsMove2D : MonoBehaviour
 
 	private void Start()
 	{
-		vector = Vector2.left * 100;
+		_force = Vector2.left * 100;
 	}
 
 	private void FixedUpdate()
@@ -23,9 +23,9 @@ public class ContinuousPhysicsMove2D : MonoBehaviour
         if  (_acc > 0.5)
         {
         _acc = 0;
-        vector.x = Random.Range(-100, 100);
-        vector.y = Random.Range(-50, 50);
+        _force.x = Random.Range(-100, 100);
+        _force.y = Random.Range(-50, 50);
         }
-		_rb.AddRelativeForce(vector);
+		_rb.AddRelativeForce(_force);
 	}
 }
