@@ -45,7 +45,7 @@ public class RocketLauncherMechanic : MonoBehaviour
 
     void Fire()
     {
-        clone = Instantiate(rocket.gameObject, transform, true);
+        clone = Instantiate(rocket, transform, true);
         clone.SetActive(false);
         rocket.transform.SetParent(null);
 
